@@ -30,7 +30,7 @@ public class TextandFix : MonoBehaviour
             // three cards exist again.
             if(_card1 != null && _card2 != null && _card3 != null)
             {
-                _ptext.SetText("Pos 1: ( -5, -3.5, 0) Card 1:" + _card1.transform.position + "<br>Pos 2:( -5, -3.5, 0) Card 2:" + _card2.transform.position + "<br>Pos 3: ( -5, -3.5, 0)Card 3:" + _card3.transform.position);
+                _ptext.SetText("Pos 1: ( -5, -3.5, 0) Card 1:" + _card1.transform.position + "<br>Pos 2:( 0, -3.5, 0) Card 2:" + _card2.transform.position + "<br>Pos 3: ( 5, -3.5, 0)Card 3:" + _card3.transform.position);
             }
             if (Input.GetKeyDown("p"))
             {

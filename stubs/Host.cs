@@ -50,9 +50,9 @@ namespace UnityStandIn
 
         /// <summary>
         /// One frame: Start for behaviours that have not started, the fall of rigid bodies, Update,
-        /// then a quit or a scene load that the frame asked for.
+        /// then a quit or a scene load that the frame asked for. True when it loaded a scene.
         /// </summary>
-        public static void Frame(float deltaTime, params string[] keysDown)
+        public static bool Frame(float deltaTime, params string[] keysDown)
         {
             Time.deltaTime = deltaTime;
             Input.down = new HashSet<string>(keysDown);
@@ -75,8 +75,10 @@ namespace UnityStandIn
             else if (pendingScene != null)
             {
                 Load(pendingScene);
+                return true;
             }
             objects.RemoveAll(o => o == null);
+            return false;
         }
 
         private static List<MonoBehaviour> Behaviours() =>
@@ -91,7 +93,7 @@ namespace UnityStandIn
                 var before = body.transform.position;
                 body.fallSpeed += gravity * deltaTime;
                 body.transform.position = new Vector3(before.x, before.y - body.fallSpeed * deltaTime, before.z);
-                foreach (var area in areas.Where(a => !a.Holds(before) && a.Holds(body.transform.position)))
+                foreach (var area in areas.Where(a => a.Meets(before, body.transform.position)))
                 {
                     foreach (var behaviour in body.gameObject.components.OfType<MonoBehaviour>().ToList())
                     {

@@ -270,23 +270,33 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Falls under gravity, frame by frame.
+    /// Falls under gravity, frame by frame. A clone starts at rest.
     /// </summary>
     public class Rigidbody2D : Component
     {
         internal float fallSpeed;
+
+        internal override object Copy()
+        {
+            var copy = (Rigidbody2D)MemberwiseClone();
+            copy.fallSpeed = 0f;
+            return copy;
+        }
     }
 
     /// <summary>
     /// A box of the given size around its object. Only trigger areas are simulated: a body that
-    /// comes into one gets OnTriggerEnter2D.
+    /// falls into one through its top gets OnTriggerEnter2D.
     /// </summary>
     public class Collider2D : Component
     {
         public bool isTrigger;
         public Vector2 size;
 
-        internal bool Holds(Vector3 point) =>
-            Math.Abs(point.x - transform.position.x) <= size.x / 2 && Math.Abs(point.y - transform.position.y) <= size.y / 2;
+        internal bool Meets(Vector3 from, Vector3 to)
+        {
+            var top = transform.position.y + size.y / 2;
+            return Math.Abs(to.x - transform.position.x) <= size.x / 2 && from.y > top && to.y <= top;
+        }
     }
 }
