@@ -101,9 +101,9 @@ public static class Game
     {
         var bar = new GameObject(side + "Health").AddComponent<HealthBar>();
         bar.gameObject.AddComponent<Animator>();
-        bar._h1 = Card(side + "Heart1", 0f, 0f).GetComponent<SpriteRenderer>();
-        bar._h2 = Card(side + "Heart2", 0f, 0f).GetComponent<SpriteRenderer>();
-        bar._h3 = Card(side + "Heart3", 0f, 0f).GetComponent<SpriteRenderer>();
+        bar._h1 = new GameObject(side + "Heart1").AddComponent<SpriteRenderer>();
+        bar._h2 = new GameObject(side + "Heart2").AddComponent<SpriteRenderer>();
+        bar._h3 = new GameObject(side + "Heart3").AddComponent<SpriteRenderer>();
         foreach (var heart in new[] { bar._h1, bar._h2, bar._h3 }) heart.sprite = new Sprite("Heart");
         bar._half = new Sprite("HalfHeart");
         return bar;
