@@ -37,7 +37,7 @@ namespace UnityStandIn
 
         public static void Load(string name)
         {
-            foreach (var gameObject in objects.ToList()) UnityEngine.Object.Destroy(gameObject);
+            foreach (var gameObject in objects) UnityEngine.Object.Destroy(gameObject);
             objects.Clear();
             pendingScene = null;
             quitting = false;

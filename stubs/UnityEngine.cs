@@ -71,7 +71,7 @@ namespace UnityEngine
             active = original.active;
             foreach (var component in original.components)
             {
-                var copy = (Component)component.Copy();
+                var copy = component.Copy();
                 copy.gameObject = this;
                 components.Add(copy);
             }
@@ -106,7 +106,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        internal virtual object Copy() => MemberwiseClone();
+        internal virtual Component Copy() => (Component)MemberwiseClone();
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ namespace UnityEngine
     {
         internal bool started;
 
-        internal override object Copy()
+        internal override Component Copy()
         {
             var copy = (MonoBehaviour)MemberwiseClone();
             copy.started = false;
@@ -276,7 +276,7 @@ namespace UnityEngine
     {
         internal float fallSpeed;
 
-        internal override object Copy()
+        internal override Component Copy()
         {
             var copy = (Rigidbody2D)MemberwiseClone();
             copy.fallSpeed = 0f;
