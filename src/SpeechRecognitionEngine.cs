@@ -230,4 +230,14 @@ public class SpeechRecognitionEngine : MonoBehaviour
             _recognizer.Stop();
         }
     } 
+
+    private void OnDestroy()
+    {
+        // A scene load destroys this object without quitting, so the recognizer is released here too.
+        OnApplicationQuit();
+        if(_recognizer != null)
+        {
+            _recognizer.Dispose();
+        }
+    }
 }

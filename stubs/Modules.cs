@@ -44,7 +44,7 @@ namespace UnityEngine.Windows.Speech
         internal PhraseRecognizedEventArgs(string text) => this.text = text;
     }
 
-    public abstract class PhraseRecognizer
+    public abstract class PhraseRecognizer : IDisposable
     {
         private static readonly List<PhraseRecognizer> running = new List<PhraseRecognizer>();
 
@@ -58,6 +58,11 @@ namespace UnityEngine.Windows.Speech
         }
 
         public void Stop() => running.Remove(this);
+
+        /// <summary>
+        /// There is nothing native to free, so disposing only stops it.
+        /// </summary>
+        public void Dispose() => Stop();
 
         protected abstract bool Knows(string phrase);
 

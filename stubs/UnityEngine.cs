@@ -22,6 +22,7 @@ namespace UnityEngine
             if (obj is GameObject gameObject)
             {
                 foreach (var component in gameObject.components) component.destroyed = true;
+                foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>()) behaviour.Send("OnDestroy");
             }
         }
 

@@ -50,7 +50,10 @@ public class GameTests
     public void MenuStartsADealtDuel(string input)
     {
         Menu();
+        var menuSpeech = Host.Get<SpeechRecognitionEngine>();
         Play(input);
+        Host.Hear("Exit");
+        Assert.NotEqual("Exit", menuSpeech._word);
         var cards = Host.Get<CardBehavior>();
         Assert.Equal(Game.DuelScene, Host.Scene);
         Assert.Equal(1, cards._gameState);
