@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj is null) return;
+            if (obj == null) return;
             obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
