@@ -426,7 +426,7 @@ public class CardBehavior : MonoBehaviour
 
                     // The enemy card always shows in the right slot, whichever hand slot it came
                     // from.
-                    _ecard = Instantiate(GameObject.Find(_enemyHand[_enemySelectionIndex]), new Vector3(5, -3.5f, 0f), Quaternion.identity);
+                    _ecard = Instantiate(GameObject.Find(_enemyHand[_enemySelectionIndex]), _pos3, Quaternion.identity);
 
 
                     _vston = true;
